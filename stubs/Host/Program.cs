@@ -31,7 +31,7 @@ namespace Host
             app.RaiseStartup();
             Stopwatch clock = Stopwatch.StartNew();
             string shown = null;
-            while (!lines.IsCompleted)
+            while (true)
             {
                 Deployment.Current.Dispatcher.Advance(clock.Elapsed);
                 clock.Restart();
@@ -40,6 +40,10 @@ namespace Host
                 {
                     Console.WriteLine(screen + "\n");
                     shown = screen;
+                }
+                if (lines.IsCompleted)
+                {
+                    return;
                 }
                 if (lines.TryTake(out string line, 100))
                 {
