@@ -37,19 +37,18 @@ namespace ColorRectangles
         {
             // Duplicates weight the draw. Out of 11 entries, blue has 4, red 3, gray 2, green 1
             // and orange 1, so a tile is blue with chance 4/11.
-            List<Color> aux = new List<Color>();
-            aux.Add(Colors.Green);
-            aux.Add(Colors.Blue);
-            aux.Add(Colors.Blue);
-            aux.Add(Colors.Blue);
-            aux.Add(Colors.Blue);
-            aux.Add(Colors.Red);
-            aux.Add(Colors.Red);
-            aux.Add(Colors.Red);
-            aux.Add(Colors.Gray);
-            aux.Add(Colors.Gray);
-            aux.Add(Colors.Orange);
-            rectangleColors = aux;
+            rectangleColors = new List<Color>();
+            rectangleColors.Add(Colors.Green);
+            rectangleColors.Add(Colors.Blue);
+            rectangleColors.Add(Colors.Blue);
+            rectangleColors.Add(Colors.Blue);
+            rectangleColors.Add(Colors.Blue);
+            rectangleColors.Add(Colors.Red);
+            rectangleColors.Add(Colors.Red);
+            rectangleColors.Add(Colors.Red);
+            rectangleColors.Add(Colors.Gray);
+            rectangleColors.Add(Colors.Gray);
+            rectangleColors.Add(Colors.Orange);
 
             InitializeComponent();
         }
